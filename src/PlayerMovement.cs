@@ -214,6 +214,7 @@ public class PlayerMovement : MonoBehaviour
         }
         else if ((collider.name == "Key_Blue") || (collider.name == "Key_Red")|| (collider.name == "Key_Gold")){
             FindObjectOfType<SoundController>().PlayKeySound();
+            Destroy(collider.gameObject);
         }
         else {
             // Any other trigger counts as a wall.

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MovesDisplay : MonoBehaviour
+{
+    public void ChangeMoveCounterDisplay (int moveCount)
+    {
+        GameObject.Find("MovesNumber").GetComponent<UnityEngine.UI.Text>().text = moveCount.ToString();
+    }
+}
