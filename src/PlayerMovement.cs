@@ -246,13 +246,17 @@ public class PlayerMovement : MonoBehaviour
     }
     public void ReturnToPosition()
     {
+        // movement_coroutine is cleared on the way back, so when both characters bump in the same
+        // step each returns once and the bump sound plays once.
+        if (movement_coroutine == null) {
+            return;
+        }
         if (isRedPlayer()) {
             BumpSoundTrigger();
             soundController.StopFootstepsSound();
         }
-        // The StopCoroutine call needs movement_coroutine to be set, which only a step does. A
-        // bump is reached through a trigger while stepping, so it is set.
         StopCoroutine(movement_coroutine);
+        movement_coroutine = null;
         StartCoroutine(BackStep());
     }
 }

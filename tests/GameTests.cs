@@ -99,8 +99,12 @@ public class GameTests
     [Fact]
     public void KeysOpenTheDoorsThatEndTheLevel()
     {
+        // Both characters bump into a locked door in the same step and each returns once.
+        System.IO.StringWriter printed = new System.IO.StringWriter();
+        System.Console.SetOut(printed);
         Play("Left");
         AssertAtStart();
+        Assert.Single(printed.ToString().Split('\n'), line => line == "[sound] Bump");
         Play("Up");
         Assert.Null(GameObject.Find("Key_Red"));
         Assert.Null(GameObject.Find("Key_Blue"));

@@ -60,6 +60,8 @@ namespace UnityEngine
                     coroutines.Remove(coroutine);
                 }
             }
+            // As in Unity, every contact of the frame is found before any trigger enter runs.
+            List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
             Collider2D[] colliders = objects.Where(found => found.activeInHierarchy).SelectMany(found => found.components.OfType<Collider2D>()).ToArray();
             for (int i = 0; i < colliders.Length; i++)
             {
@@ -71,10 +73,14 @@ namespace UnityEngine
                         touching.Remove((colliders[i], colliders[j]));
                     }
                     else if (touching.Add((colliders[i], colliders[j]))) {
-                        Enter(colliders[i], colliders[j]);
-                        Enter(colliders[j], colliders[i]);
+                        entered.Add((colliders[i], colliders[j]));
                     }
                 }
+            }
+            foreach ((Collider2D first, Collider2D second) in entered)
+            {
+                Enter(first, second);
+                Enter(second, first);
             }
             foreach (var due in invokes.Where(invoke => invoke.time <= time).ToArray())
             {
